@@ -391,6 +391,18 @@ public class MainMenu : MonoBehaviour {
 			Application.Quit();
 		}
 
+		// Mirrors the quit button in the bottom left corner.
+		r.Set(10, mainMenuYOffset + Screen.height - 10 - squareButtonHeight, squareButtonWidth, squareButtonHeight);
+		GUI.DrawTexture(r, googlePlayButton, ScaleMode.StretchToFill, true);
+		
+		if(isActive && r.Contains(Event.current.mousePosition) && Input.GetMouseButtonUp(0) && Time.time-lastTime > 0.01f) {
+			lastTime = Time.time;
+			eventConsumed = true;
+			isActive = false;
+			sendMainMenuDown();
+			state = MenuState.googlePlayMenu;
+		}
+
 	}
 	
 	
