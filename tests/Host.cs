@@ -17,11 +17,10 @@ public static class Host
         LevelState.Reset();
     }
 
-    /// <summary>A new run of the example's scenes, starting in the named one.</summary>
+    /// <summary>Loads one of the example's scenes and runs frames in it.</summary>
     public static void Open(string scene, int frames = 1)
     {
-        New();
-        Scenes.Register();
+        if (Engine.levels.Count == 0) Scenes.Register();
         Engine.Load(scene);
         Frames(frames);
     }

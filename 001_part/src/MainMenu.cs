@@ -185,7 +185,7 @@ public class MainMenu : MonoBehaviour {
 			
 			if(tex==threeStarsleLevelButton)
 			{
-				levelTimeRecordsHard.Add(levelName, PlayerPrefs.GetFloat(levelName + "_time") );
+				levelTimeRecordsHard.Add(levelName, PlayerPrefs.GetFloat(levelName + "_hard_time") );
 			}
 		}
 		
