@@ -43,21 +43,22 @@ public static class Host
         Frames(1);
     }
 
-    /// <summary>Clicks the middle of the last thing drawn with that texture name or text.</summary>
+    /// <summary>Clicks the middle of the last thing drawn on screen with that texture name or text.</summary>
     public static void ClickOn(string drawn)
     {
         Rect r = Drawn(drawn);
         Click(r.x + r.width / 2, r.y + r.height / 2);
     }
 
+    /// <summary>The last rect drawn on screen with that texture name or text, or an empty rect.</summary>
     public static Rect Drawn(string drawn)
     {
-        return GUI.draws.FindLast(d => d.text == drawn).rect;
+        return GUI.draws.FindLast(d => d.text == drawn && d.rect.x >= 0 && d.rect.x < Screen.width && d.rect.y >= 0 && d.rect.y < Screen.height).rect;
     }
 
     public static bool Shows(string drawn)
     {
-        return GUI.draws.Exists(d => d.text == drawn);
+        return Drawn(drawn).width > 0;
     }
 
     public static GameObject Find(string name)
@@ -65,9 +66,25 @@ public static class Host
         return Engine.scene.Find(g => g.name == name);
     }
 
+    public static T Get<T>(string name) where T : Component
+    {
+        return Find(name).GetComponent<T>();
+    }
+
     public static void Touch(string a, string b)
     {
         Engine.Touch(Find(a), Find(b));
         Frames(1);
+    }
+
+    /// <summary>Loads the stage, collects that many of its silver stars, opens the gate and touches it.</summary>
+    public static void Win(string stage, int silverStars)
+    {
+        LevelState.Reset();
+        Open(stage, 2);
+        for (int i = 1; i <= silverStars; i++) Touch("Player", "SilverStar" + i + "Trigger");
+        Touch("Player", "GoldStarTrigger");
+        Touch("Player", "Gate");
+        Frames(200);
     }
 }
