@@ -291,11 +291,9 @@ namespace UnityEngine
     public static class Cursor
     {
         public static bool visible = true;
-        public static Texture2D texture;
 
         public static void SetCursor(Texture2D cursorTexture, Vector2 hotspot, CursorMode cursorMode)
         {
-            texture = cursorTexture;
         }
     }
 
