@@ -4,7 +4,7 @@ using Xunit;
 
 public class StageTests
 {
-    /// <summary>A stage of the test's own making: a camera, the player, its gate, silver stars and a gold star.</summary>
+    /// <summary>A stage of the test's own making: a camera, the player, its gate, silver stars and a gold star, named as in the example.</summary>
     private static void SmallStage(int silverStars)
     {
         Scenes.Add<Camera>(Scenes.Make("Camera", Vector3.zero, "MainCamera"));
@@ -17,9 +17,9 @@ public class StageTests
         gateControl.openEffect = Scenes.Make("Effect", Vector3.zero, "Untagged", null, false).transform;
         for (int i = 1; i <= silverStars; i++)
         {
-            Scenes.Add<Collider>(Scenes.Make("Silver" + i, Vector3.zero, "silver_star"));
+            Scenes.Add<Collider>(Scenes.Make("SilverStar" + i + "Trigger", Vector3.zero, "silver_star"));
         }
-        Scenes.Add<Collider>(Scenes.Make("Gold", Vector3.zero, "gold_star"));
+        Scenes.Add<Collider>(Scenes.Make("GoldStarTrigger", Vector3.zero, "gold_star"));
         GameObject player = Scenes.Make("Player", Vector3.zero, "Player");
         Scenes.Add<Rigidbody>(player);
         Scenes.Add<Collider>(player);
@@ -32,14 +32,7 @@ public class StageTests
     {
         Host.New();
         Host.Scene("Stage 1", () => SmallStage(silverStars));
-        Engine.Load("Stage 1");
-        Host.Frames(1);
-        Input.axes["Vertical"] = 1;
-        Host.Frames(10);
-        for (int i = 1; i <= silverStars; i++) Host.Touch("Player", "Silver" + i);
-        Host.Touch("Player", "Gold");
-        Host.Touch("Player", "Gate");
-        Host.Frames(5);
+        Host.Win("Stage 1", silverStars);
         return PlayerPrefs.GetInt("Stage 1", -9);
     }
 
