@@ -20,6 +20,8 @@ public class PieceTests
         Assert.True(LevelState.gameStoped && LevelState.gameWon);
         Assert.True(Host.Get<Rigidbody>("Player").isKinematic);
         Assert.True(Host.Find("Player").transform.position.y > 5);
+        Host.Touch("Ghost", "Player");
+        Assert.True(LevelState.gameWon);
     }
 
     [Fact]

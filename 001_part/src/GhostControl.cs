@@ -114,7 +114,8 @@ public class GhostControl : MonoBehaviour
 
     public void OnTriggerEnter(Collider col)
     {
-        if (col.gameObject.tag != "Player")
+        // A touch after the stage has ended, won at the gate or already lost, changes nothing.
+        if (col.gameObject.tag != "Player" || LevelState.gameStoped)
         {
             return;
         }

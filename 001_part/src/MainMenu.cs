@@ -318,8 +318,9 @@ public class MainMenu : MonoBehaviour {
 	// Draws the main menu of the game
 	private void DrawMainMenu (bool isActive) {
 
-		// Speed of Screen.height per second, so a one-screen slide takes one second.
-		mainMenuYOffset = Mathf.MoveTowards(mainMenuYOffset, mainMenuTargetYOffset, Time.deltaTime*Screen.height);
+		// Speed of Screen.height per second, so a one-screen slide takes one second. OnGUI runs
+		// several times a frame, so the offset moves only in the repaint pass.
+		if(Event.current.type == EventType.Repaint) mainMenuYOffset = Mathf.MoveTowards(mainMenuYOffset, mainMenuTargetYOffset, Time.deltaTime*Screen.height);
 		
 		// Get the dimensions of the play button
 		Rect r = new Rect ();
@@ -549,7 +550,7 @@ public class MainMenu : MonoBehaviour {
 		}
 
 		// Move playMenu to target
-		playMenuXOffset = Mathf.MoveTowards(playMenuXOffset, -playMenuWorldIndex*Screen.width, Time.deltaTime*Screen.width);
+		if(Event.current.type == EventType.Repaint) playMenuXOffset = Mathf.MoveTowards(playMenuXOffset, -playMenuWorldIndex*Screen.width, Time.deltaTime*Screen.width);
 
 	}
 	

@@ -210,7 +210,12 @@ namespace UnityEngine
 
         /// <summary>GUI pixels from the top left.</summary>
         public Vector2 mousePosition;
+
+        /// <summary>The stand-in calls OnGUI once a frame, as its repaint pass.</summary>
+        public EventType type = EventType.Repaint;
     }
+
+    public enum EventType { Repaint }
 
     public static class Screen
     {
