@@ -24,7 +24,7 @@ public partial class FreeEffectMain : MonoBehaviour
     {
         // Centres the menu horizontally, 20 pixels from the top. With integer division on a
         // 1280-wide screen the group starts at x = 640 - 360 = 280.
-        GUI.BeginGroup(new Rect((float) (Screen.width / 2 - mainMenuWidth / 2), 20, mainMenuWidth, mainMenuHeight));
+        GUI.BeginGroup(new Rect(Screen.width / 2 - mainMenuWidth / 2, 20, mainMenuWidth, mainMenuHeight));
         GUI.Box(new Rect(0, 0, mainMenuWidth, mainMenuHeight), infoText);
         // Buttons sit at y = 30 to clear the box title. They are spaced 100 apart from x = 20, so
         // the seventh ends at 700, inside the 720 width.

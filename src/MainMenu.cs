@@ -134,7 +134,6 @@ public class MainMenu : MonoBehaviour {
 		int fontSize = (int) ( gstyle.fontSize * buttonHeight / playButton.height );
 		gstyle.fontSize = fontSize;
 		FontAttributes.fontSize = fontSize;
-		fontSize = gstyle.fontSize;
 		bstyle.fontSize = fontSize;
 		FontAttributes.bFontSize = fontSize;
 		squareButtonWidth = squareButtonHeight = buttonHeight;
@@ -271,10 +270,9 @@ public class MainMenu : MonoBehaviour {
 		Rect r = new Rect ();
 		float f;
 		f = (Screen.height/1.5f);
-		float f2 = f;
 		// Square title of side Screen.height/1.5. At 720 high this is 480, and its top is 360 -
 		// 360 = 0.
-		r.Set (Screen.width/2-f2/2, Screen.height/2-(3*f/4), f2, f);
+		r.Set (Screen.width/2-f/2, Screen.height/2-(3*f/4), f, f);
 		GUI.DrawTexture (r, title, ScaleMode.StretchToFill, true);
 		
 		GUI.color = newColor;
@@ -591,9 +589,6 @@ public class MainMenu : MonoBehaviour {
 	}
 
 	private void DrawOptionsMenu(bool isActive) {
-
-		// x is not used below.
-		float x = buttonHeight*6 + 50;
 
 		DrawCancelButton(ref isActive, delegate(bool ISACTIVE) { DrawOptionsMenu(ISACTIVE); } );
 
