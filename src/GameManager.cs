@@ -435,9 +435,9 @@ public class GameManager : MonoBehaviour
         }
         // -2 marks a missing key. Only then is the key set to -1, so a stage that already has a
         // rating keeps it.
-        int isActive = PlayerPrefs.GetInt(levelToActivate, -2);
+        int currentState = PlayerPrefs.GetInt(levelToActivate, -2);
 
-        if (isActive == -2)
+        if (currentState == -2)
         {
             PlayerPrefs.SetInt(levelToActivate, -1);
             PlayerPrefs.Save();

@@ -543,7 +543,7 @@ public class MainMenu : MonoBehaviour {
 				lastTime = Time.time;
 				eventConsumed = true;
 				isActive = false;
-				if(playMenuWorldIndex < 3) playMenuWorldIndex++;
+				if(playMenuWorldIndex < numOfWorlds) playMenuWorldIndex++;
 			}
 		}
 
